@@ -65,8 +65,7 @@ namespace HuaweiNet.Text
 
 			try
 			{
-				resLookup = resMgr.GetString(pattern);
-				resLookup = resLookup.Replace("[NEWLINE]", Environment.NewLine);
+				resLookup = resMgr.GetString(pattern).Replace("[NEWLINE]", Environment.NewLine);
 			}
 			catch (Exception ex)
 			{

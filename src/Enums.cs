@@ -1,0 +1,21 @@
+namespace HuaweiNet
+{
+	public enum AccessMethod
+	{
+		Token,
+		Login
+	}
+
+	public enum CellIdFormatting
+	{
+		Hexadecimal,
+		Decimal
+	}
+
+	public enum ControlResponse
+	{
+		Successful,
+		WebException,
+		LoginBlocked
+	}
+}

@@ -1,0 +1,49 @@
+using System.Configuration;
+
+namespace HuaweiNet
+{
+	/// <summary>
+	/// User settings, saved with Settings.Default.Save().
+	/// </summary>
+	internal sealed class Settings : ApplicationSettingsBase
+	{
+		public static Settings Default { get; } = (Settings)Synchronized(new Settings());
+
+		[UserScopedSetting, DefaultSettingValue("192.168.8.1")]
+		public string Host
+		{
+			get { return (string)this["Host"]; }
+			set { this["Host"] = value; }
+		}
+
+		/// <summary>
+		/// Value of AccessMethod.
+		/// </summary>
+		[UserScopedSetting, DefaultSettingValue("0")]
+		public int AccessMethod
+		{
+			get { return (int)this["AccessMethod"]; }
+			set { this["AccessMethod"] = value; }
+		}
+
+		/// <summary>
+		/// Encrypted through CryptString.EncryptString.
+		/// </summary>
+		[UserScopedSetting, DefaultSettingValue("")]
+		public string Password
+		{
+			get { return (string)this["Password"]; }
+			set { this["Password"] = value; }
+		}
+
+		/// <summary>
+		/// Value of CellIdFormatting.
+		/// </summary>
+		[UserScopedSetting, DefaultSettingValue("0")]
+		public int CellIdFormatting
+		{
+			get { return (int)this["CellIdFormatting"]; }
+			set { this["CellIdFormatting"] = value; }
+		}
+	}
+}

@@ -1,0 +1,93 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using HuaweiNet.Text;
+using Xunit;
+
+namespace HuaweiNet.Tests
+{
+	public class PartsTests
+	{
+		public PartsTests()
+		{
+			Start.Once();
+		}
+
+		[Fact]
+		public void LocalizationGivesEnglishGermanAndFallback()
+		{
+			try
+			{
+				Assert.Equal("Close", Localization.getString("LANG_Close"));
+				Assert.Equal("The router stays locked to the chosen band" + Environment.NewLine + "until another one is set.", Localization.getString("LANG_BandInfo"));
+				Assert.Equal("lang null str", Localization.getString("LANG_NoSuchKey"));
+
+				Localization.UpdateLanguage("de-DE");
+				Assert.Equal("de-DE", Localization.GetLanguageId());
+				Assert.Equal("Schließen", Localization.getString("LANG_Close"));
+			}
+			finally
+			{
+				Localization.UpdateLanguage("en-US");
+			}
+		}
+
+		[Fact]
+		public void AppropriateFontFitsAndKeepsMinimum()
+		{
+			using (Bitmap bitmap = new Bitmap(10, 10))
+			using (Graphics g = Graphics.FromImage(bitmap))
+			using (Font start = new Font("Verdana", 2f))
+			{
+				SizeF extent;
+				using (Font fitted = BigControl.AppropriateFont(g, 5, new Size(300, 80), "-95 dBm", start, out extent))
+				{
+					Assert.True(fitted.Size > 5);
+					Assert.True(extent.Width <= 300 && extent.Height <= 80);
+				}
+				using (Font tiny = BigControl.AppropriateFont(g, 5, new Size(4, 4), "-95 dBm", start, out extent))
+				{
+					Assert.Equal(5, tiny.Size);
+				}
+			}
+		}
+
+		[Fact]
+		public void NumericUpDownExShowsValueAndUnit()
+		{
+			using (NumericUpDownEx numeric = new NumericUpDownEx())
+			{
+				numeric.SetUnit("s");
+				numeric.Value = 5;
+				Assert.Equal("5 s", numeric.Text);
+			}
+		}
+
+		[Fact]
+		public void ContainerLookupsAndOutOfRange()
+		{
+			Assert.Equal(1, LanguageContainer.GetIndexByPrefix("de-DE"));
+			Assert.Equal(0, LanguageContainer.GetIndexByPrefix("fr-FR"));
+			Assert.Equal("Not set!", LanguageContainer.GetText(9));
+			Assert.Equal("de-DE", LanguageContainer.GetPrefix(9));
+
+			Assert.Equal(ColorContainer.GetColor(0), ColorContainer.GetColor(9));
+			Assert.Equal("Not set!", ColorContainer.GetText(9));
+
+			Assert.Equal(20, BandContainer.GetItemByBandId(0x80000).Band);
+			Assert.Equal(6, BandContainer.GetIndexByBand(20));
+			Assert.Equal(0, BandContainer.GetIndexByBand(99));
+			Assert.Equal("", BandContainer.GetItemByIndex(99).Text);
+			Assert.Equal("", BandContainer.GetItemByBand(99).Text);
+		}
+
+		[Fact]
+		public void CryptStringRoundTripAndEmptyDefault()
+		{
+			string stored = CryptString.EncryptString(CryptString.ToSecureString("s3cret"));
+			Assert.NotEqual("s3cret", stored);
+			Assert.Equal("s3cret", CryptString.ToInsecureString(CryptString.DecryptString(stored)));
+			Assert.Equal("", CryptString.ToInsecureString(CryptString.DecryptString("")));
+		}
+	}
+}
