@@ -155,7 +155,7 @@ namespace HuaweiNet
 					// 8 px from the top.
 					if (this.icon != null)
 					{
-						g.DrawIconUnstretched(this.icon, new Rectangle(this.ClientSize.Width/2 - this.icon.Width/2, 8, 1, 1));
+						g.DrawIconUnstretched(this.icon, new Rectangle(this.ClientSize.Width/2 - this.icon.Width/2, 8, this.icon.Width, this.icon.Height));
 					}
 				}
 			}

@@ -18,6 +18,7 @@ namespace HuaweiNet
 			Init();
 
 			Application.Run(new FormSplash());
+			Application.Run(new FormMain());
 		}
 
 		/// <summary>
@@ -33,7 +34,7 @@ namespace HuaweiNet
 			}
 			LanguageContainer.Add(new Language("English", "en-US", flag));
 			LanguageContainer.Add(new Language("Deutsch", "de-DE", flag));
-			Localization.UpdateLanguage("en-US");
+			Localization.UpdateLanguage(Settings.Default.Language);
 
 			BandContainer.Add(new NetBand("Auto", 0x7FFFFFFF, 0));
 			BandContainer.Add(new NetBand("2100 MHz", 0x1, 1));

@@ -45,5 +45,35 @@ namespace HuaweiNet
 			get { return (int)this["CellIdFormatting"]; }
 			set { this["CellIdFormatting"] = value; }
 		}
+
+		/// <summary>
+		/// Prefix of the UI language in LanguageContainer.
+		/// </summary>
+		[UserScopedSetting, DefaultSettingValue("en-US")]
+		public string Language
+		{
+			get { return (string)this["Language"]; }
+			set { this["Language"] = value; }
+		}
+
+		/// <summary>
+		/// Index in ColorContainer of the big value's colour.
+		/// </summary>
+		[UserScopedSetting, DefaultSettingValue("0")]
+		public int Color
+		{
+			get { return (int)this["Color"]; }
+			set { this["Color"] = value; }
+		}
+
+		/// <summary>
+		/// Seconds between two polls.
+		/// </summary>
+		[UserScopedSetting, DefaultSettingValue("2")]
+		public int RefreshInterval
+		{
+			get { return (int)this["RefreshInterval"]; }
+			set { this["RefreshInterval"] = value; }
+		}
 	}
 }
