@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Threading;
 using HuaweiNet.Text;
 using Xunit;
@@ -88,6 +90,33 @@ namespace HuaweiNet.Tests
 			Assert.NotEqual("s3cret", stored);
 			Assert.Equal("s3cret", CryptString.ToInsecureString(CryptString.DecryptString(stored)));
 			Assert.Equal("", CryptString.ToInsecureString(CryptString.DecryptString("")));
+		}
+
+		[Fact]
+		public void LogWriterAppendsWhatLocalizationSends()
+		{
+			string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "HuaweiNet", "log.txt");
+			int before = File.ReadLines(log).Count(line => line.EndsWith(" set Language to: en-US"));
+			Localization.UpdateLanguage("en-US");
+			Assert.Equal(before + 1, File.ReadLines(log).Count(line => line.EndsWith(" set Language to: en-US")));
+		}
+
+		[Fact]
+		public void ButtonExDrawsWholeIcon()
+		{
+			using (Bitmap red = new Bitmap(16, 16))
+			using (ButtonEx button = new ButtonEx { Size = new Size(96, 48), Text = "Band" })
+			using (Bitmap shot = new Bitmap(96, 48))
+			{
+				using (Graphics g = Graphics.FromImage(red))
+				{
+					g.Clear(Color.Red);
+				}
+				button.SetIcon(Icon.FromHandle(red.GetHicon()));
+				button.DrawToBitmap(shot, new Rectangle(0, 0, 96, 48));
+				Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(40, 8).ToArgb());
+				Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(55, 23).ToArgb());
+			}
 		}
 	}
 }
