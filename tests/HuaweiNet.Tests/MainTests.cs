@@ -119,7 +119,11 @@ namespace HuaweiNet.Tests
 			}
 			finally
 			{
-				Settings.Default.Reset();
+				// Host stays at the stand-in: a poll still running must not turn to the default.
+				Settings.Default.Language = "en-US";
+				Settings.Default.CellIdFormatting = (int)CellIdFormatting.Hexadecimal;
+				Settings.Default.Color = 0;
+				Settings.Default.Save();
 				Text.Localization.UpdateLanguage("en-US");
 			}
 		}
