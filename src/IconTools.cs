@@ -52,6 +52,7 @@ namespace HuaweiNet
 			}
 			catch (Exception)
 			{
+				// No shell library here (as under Mono): the placeholder below stands in.
 			}
 			Size size = System.Windows.Forms.SystemInformation.SmallIconSize;
 			return Icon.FromHandle(new Bitmap(size.Width, size.Height).GetHicon());
