@@ -49,6 +49,7 @@ namespace HuaweiNet
 			border_pen = new Pen(Color.FromArgb(0x88, 0x98, 0xab));
 			selected_border_pen = new Pen(Color.FromArgb(0x4d, 0xb0, 0xfd));
 			text_brush = new SolidBrush(Color.FromArgb(0x1d, 0x1d, 0x1d));
+			ResizeRedraw = true;
 		}
 
 		[DefaultValue(typeof(Color), "2; 32; 154")]
@@ -129,8 +130,9 @@ namespace HuaweiNet
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			if (off_screen == null)
+			if (off_screen == null || off_screen.Size != this.ClientSize)
 			{
+				off_screen?.Dispose();
 				off_screen = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
 			}
 
@@ -144,6 +146,8 @@ namespace HuaweiNet
 				LinearGradientBrush b = new LinearGradientBrush(r, back_brush.First, back_brush.Second, LinearGradientMode.Vertical);
 				LinearGradientBrush b1 = new LinearGradientBrush(r, selected_brush.First, selected_brush.Second, LinearGradientMode.Vertical);
 				g.FillRectangle((pushed || isSelected) ? b1 : b, r);
+				b.Dispose();
+				b1.Dispose();
 
 				if (!String.IsNullOrEmpty(this.Text))
 				{
@@ -157,6 +161,7 @@ namespace HuaweiNet
 					{
 						g.DrawIconUnstretched(this.icon, new Rectangle(this.ClientSize.Width/2 - this.icon.Width/2, 8, this.icon.Width, this.icon.Height));
 					}
+					f.Dispose();
 				}
 			}
 

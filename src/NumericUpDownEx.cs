@@ -23,5 +23,19 @@ namespace HuaweiNet
 		{
 			Text = Value + " " + unit;
 		}
+
+		/// <summary>
+		/// Reads the typed number without the unit, which the base class cannot parse; the base
+		/// class then shows the value with the unit again.
+		/// </summary>
+		protected override void ValidateEditText()
+		{
+			decimal typed;
+			if (Decimal.TryParse(Text.Replace(unit, String.Empty), out typed))
+			{
+				Value = Math.Max(Minimum, Math.Min(Maximum, typed));
+			}
+			base.ValidateEditText();
+		}
 	}
 }

@@ -55,6 +55,26 @@ namespace HuaweiNet.Tests
 		}
 
 		[Fact]
+		public void ControlsDrawWholeAreaAfterResize()
+		{
+			using (BigControl big = new BigControl { Size = new Size(100, 40), Text = "-95 dBm" })
+			using (ButtonEx button = new ButtonEx { Size = new Size(50, 30), Text = "Band" })
+			using (Bitmap shot = new Bitmap(300, 120))
+			{
+				big.DrawToBitmap(shot, new Rectangle(0, 0, 100, 40));
+				button.DrawToBitmap(shot, new Rectangle(0, 0, 50, 30));
+
+				big.Size = new Size(300, 120);
+				big.DrawToBitmap(shot, new Rectangle(0, 0, 300, 120));
+				Assert.Equal(big.BackColor.ToArgb(), shot.GetPixel(295, 115).ToArgb());
+
+				button.Size = new Size(96, 48);
+				button.DrawToBitmap(shot, new Rectangle(0, 0, 96, 48));
+				Assert.Equal(Color.FromArgb(0x88, 0x98, 0xab).ToArgb(), shot.GetPixel(95, 24).ToArgb());
+			}
+		}
+
+		[Fact]
 		public void NumericUpDownExShowsValueAndUnit()
 		{
 			using (NumericUpDownEx numeric = new NumericUpDownEx())
@@ -62,6 +82,10 @@ namespace HuaweiNet.Tests
 				numeric.SetUnit("s");
 				numeric.Value = 5;
 				Assert.Equal("5 s", numeric.Text);
+
+				// Typed over the number while the unit stays.
+				numeric.Text = "7 s";
+				Assert.Equal(7, numeric.Value);
 			}
 		}
 
