@@ -32,7 +32,7 @@ namespace HuaweiNet
 			try
 			{
 				// If extraction fails, the error is shown and the dialog still opens, with ico
-				// left unset.
+				// left unset and no icon painted.
 				ico = Icon.ExtractAssociatedIcon(Assembly.GetExecutingAssembly().Location);
 			}
 			catch (System.ArgumentException e)
@@ -44,9 +44,9 @@ namespace HuaweiNet
 			// background.
 			this.Paint += new PaintEventHandler(NoticePaint);
 			SetLanguage();
-			// The paint band is positioned from this value, which is read only once, here. If the
-			// button moves or the layout scales, the band will not follow.
-			location = btnClose.PointToScreen(Point.Empty);
+			// The paint band is positioned from the button's place on the form, which is read only
+			// once, here. If the button moves or the layout scales, the band will not follow.
+			location = btnClose.Location;
 		}
 
 		/// <summary>
@@ -91,7 +91,10 @@ namespace HuaweiNet
 
             e.Graphics.FillRectangle(borderBrush, borderTop);
             Rectangle appIconRectangle = new Rectangle(16, 22, 32, 32);
-            e.Graphics.DrawIcon(ico, appIconRectangle);
+            if (ico != null)
+            {
+                e.Graphics.DrawIcon(ico, appIconRectangle);
+            }
         }
 
         private void btnClose_Click(object sender, EventArgs e)

@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -25,6 +27,13 @@ namespace HuaweiNet.Tests
 				Assert.Equal("HuaweiNet", Find<Label>(about, "labelAppName").Text);
 				Assert.Equal("Version: " + GlobalVar.appVersion, Find<Label>(about, "labelVersion").Text);
 				Assert.Equal("About HuaweiNet", about.Text);
+
+				// The icon was not extracted: the dialog still paints.
+				typeof(About).GetField("ico", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(about, null);
+				using (Bitmap shot = new Bitmap(about.Width, about.Height))
+				{
+					about.DrawToBitmap(shot, new Rectangle(Point.Empty, about.Size));
+				}
 			}
 		}
 
