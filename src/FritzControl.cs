@@ -127,8 +127,8 @@ namespace HuaweiNet
                 data.NetworkBand = this.GetValue(doc, "NetworkBand");
 
                 // The router reports the band as a hex bitmask; each case maps one known mask to
-                // its band number, e.g. "80000" is bit 19, band 20. Masks with several bits set
-                // fall to 0.
+                // its band number, e.g. "80000" is bit 19, band 20. Of the masks with several bits
+                // set, "44" (bands 3 and 7) gives 44; the others fall to 0.
                 switch (this.GetValue(doc, "LTEBand"))
                 {
                     case "1":
@@ -427,8 +427,8 @@ namespace HuaweiNet
         public string XmlHttpRequest(string urlString, string xmlContent)
         {
             // Unlike fetchPage this throws on failure, wrapping the message in a plain Exception,
-            // and returns null when the status is not 200.
-            string serverResponse = null;
+            // and returns an empty text when the status is not 200.
+            string serverResponse = String.Empty;
             HttpWebRequest http_request = null;
             HttpWebResponse http_response = null;
 
@@ -449,6 +449,7 @@ namespace HuaweiNet
 
                 http_request.Headers.Add("Accept-Language", "de,en-US;q=0.7,en;q=0.3");
                 http_request.Headers.Add("Accept-Encoding", "gzip, deflate");
+                http_request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                 http_request.ContentType = "application/x-www-form-urlencoded";
 
                 http_request.Headers.Add("X-Requested-With", "XMLHttpRequest");

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
@@ -102,6 +103,17 @@ namespace RouterStub
 			}
 
 			byte[] bytes = Encoding.UTF8.GetBytes(reply);
+			// Like the router's web server, a request that accepts gzip gets its reply packed.
+			if ((request.Headers["Accept-Encoding"] ?? "").Contains("gzip"))
+			{
+				MemoryStream packed = new MemoryStream();
+				using (GZipStream gzip = new GZipStream(packed, CompressionMode.Compress))
+				{
+					gzip.Write(bytes, 0, bytes.Length);
+				}
+				bytes = packed.ToArray();
+				context.Response.AddHeader("Content-Encoding", "gzip");
+			}
 			context.Response.ContentType = reply.StartsWith("<!") ? "text/html" : "text/xml";
 			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
 			context.Response.Close();
