@@ -81,7 +81,7 @@ namespace HuaweiNet
 				string state = "LANG_NoConnection";
 				try
 				{
-					if (!control.IsValidSessionId() || !control.IsDataVaildRequest())
+					if (!control.IsValidSessionId() || !control.IsDataValidRequest())
 					{
 						Display("LANG_Connecting", signal, provider, monitoring, drive);
 						ControlResponse response = control.Init();
@@ -99,11 +99,11 @@ namespace HuaweiNet
 					}
 					if (control.IsValidSessionId())
 					{
-						signal = control.fetchSingnalData();
+						signal = control.fetchSignalData();
 						provider = control.fetchProviderInfo();
 						monitoring = control.fetchMonitoringInfo();
 						control.fetchNetModeInfo();
-						state = control.IsDataVaildRequest() ? "LANG_Connected" : state;
+						state = control.IsDataValidRequest() ? "LANG_Connected" : state;
 					}
 				}
 				catch (Exception ex)

@@ -14,10 +14,10 @@ namespace HuaweiNet
     {
         /// <summary>
         /// Flags set by the login and the fetch methods; callers poll them through IsValidSessionId
-        /// and IsDataVaildRequest.
+        /// and IsDataValidRequest.
         /// </summary>
-        private bool vaildSessionId { get; set; }
-        private bool vaildData { get; set; }
+        private bool validSessionId { get; set; }
+        private bool validData { get; set; }
         private int blockTime { get; set; }
         private DataProviderInfo ProviderInfo { get; set; }
         private CellIdFormatting CellIdFormatting { get; set; }
@@ -44,8 +44,8 @@ namespace HuaweiNet
         {
             this.sid = string.Empty;
             this.CsrfToken = string.Empty;
-            this.vaildSessionId = false;
-            this.vaildData = false;
+            this.validSessionId = false;
+            this.validData = false;
             this.blockTime = 0;
             this.Cookies = new CookieCollection();
             CellIdFormatting = HuaweiNet.CellIdFormatting.Hexadecimal;
@@ -58,15 +58,15 @@ namespace HuaweiNet
         /// </summary>
         public bool IsValidSessionId()
         {
-            return vaildSessionId;
+            return validSessionId;
         }
 
         /// <summary>
         /// Check the Data
         /// </summary>
-        public bool IsDataVaildRequest()
+        public bool IsDataValidRequest()
         {
-            return vaildData;
+            return validData;
         }
 
         /// <summary>
@@ -164,9 +164,9 @@ namespace HuaweiNet
             }
             else
             {
-                // Only clears vaildData; a success here never sets it, so the flag reflects the
+                // Only clears validData; a success here never sets it, so the flag reflects the
                 // other fetches.
-                vaildData = false;
+                validData = false;
             }
 
             return data;
@@ -195,11 +195,11 @@ namespace HuaweiNet
                 data.ServiceStatus = this.GetIntValue(doc, "ServiceStatus");
                 data.SignalIcon = this.GetIntValue(doc, "SignalIcon");
 
-                vaildData = true;
+                validData = true;
             }
             else
             {
-                vaildData = false;
+                validData = false;
                 global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("Fetch Monitoring Error!");
             }
 
@@ -231,11 +231,11 @@ namespace HuaweiNet
                 data.Imsi = this.GetValue(doc, "Imsi");
                 data.SerialNumber = this.GetValue(doc, "SerialNumber");
 
-                vaildData = true;
+                validData = true;
             }
             else
             {
-                vaildData = false;
+                validData = false;
                 global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("Fetch Drive Error!");
             }
 
@@ -266,11 +266,11 @@ namespace HuaweiNet
                 data.Rat = this.GetIntValue(doc, "Rat");
                 data.Numeric = this.GetIntValue(doc, "Numeric");
 
-                vaildData = true;
+                validData = true;
             }
             else
             {
-                vaildData = false;
+                validData = false;
             }
             // Stored even when the request failed, so it then holds an empty object.
             this.ProviderInfo = data;
@@ -281,7 +281,7 @@ namespace HuaweiNet
         /// <summary>
         /// Fetch the signal informations
         /// </summary>
-        public DataContainer fetchSingnalData()
+        public DataContainer fetchSignalData()
         {
             DataContainer data = new DataContainer();
 
@@ -330,12 +330,12 @@ namespace HuaweiNet
             {
                 global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("Device/signal response error => " + this.ParseErrorCode(searchResult));
 
-                vaildData = false;
+                validData = false;
             }
 
             #region TrafficStatistics
             // Traffic is fetched even when the signal request failed, so the returned object can
-            // be partly filled; a traffic failure is not logged and does not touch vaildData.
+            // be partly filled; a traffic failure is not logged and does not touch validData.
             StringBuilder getUrl2 = new StringBuilder();
             getUrl2.Append(protocol);
             getUrl2.Append(Settings.Default.Host);
@@ -457,7 +457,7 @@ namespace HuaweiNet
                 // Before login the SessionID cookie from the last fetchPage is sent; after login
                 // the stored sid is sent. If Cookies has entries but no SessionID, the indexer
                 // gives null and ToString throws.
-                if (this.vaildSessionId == false)
+                if (this.validSessionId == false)
                 {
                     if (this.Cookies.Count > 0)
                     {
@@ -549,7 +549,7 @@ namespace HuaweiNet
             XDocument doc;
 
             // Cleared first so a failed attempt always leaves the session marked invalid.
-            this.vaildSessionId = false;
+            this.validSessionId = false;
 
             AccessMethod am = (AccessMethod)Enum.ToObject(typeof(AccessMethod), Settings.Default.AccessMethod);
 
@@ -568,7 +568,7 @@ namespace HuaweiNet
                     {
                         doc = XDocument.Parse(searchResult);
 
-                        this.vaildSessionId = true;
+                        this.validSessionId = true;
 
                         this.CsrfToken = this.GetValue(doc, "token");
 
@@ -629,7 +629,7 @@ namespace HuaweiNet
                         // "ok" counts as success.
                         if (login.Contains("ok"))
                         {
-                            this.vaildSessionId = true;
+                            this.validSessionId = true;
                             global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("Login was successful...");
                             return ControlResponse.Successful;
                         }
@@ -652,7 +652,7 @@ namespace HuaweiNet
                         string login = this.XmlHttpRequest(getLogIn.ToString(), postLogin).ToLower();
                         if (login.Contains("ok"))
                         {
-                            this.vaildSessionId = true;
+                            this.validSessionId = true;
                             global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("Login was successful...");
                             return ControlResponse.Successful;
                         }

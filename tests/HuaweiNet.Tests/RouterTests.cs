@@ -57,7 +57,7 @@ namespace HuaweiNet.Tests
 			FritzControl fritz = new FritzControl();
 			Assert.Equal(ControlResponse.Successful, fritz.Init());
 
-			DataContainer signal = fritz.fetchSingnalData();
+			DataContainer signal = fritz.fetchSignalData();
 			Assert.Equal(-95, signal.RsrpQuality);
 			Assert.Equal(-9, signal.RsrqQuality);
 			Assert.Equal(12, signal.SinrQuality);
@@ -69,7 +69,7 @@ namespace HuaweiNet.Tests
 			Assert.Equal("Stand-in Mobile", fritz.fetchProviderInfo().FullName);
 			Assert.Equal("356789012345678", fritz.fetchDriveInfo().Imei);
 			Assert.Equal(901, fritz.fetchMonitoringInfo().ConnectionStatus);
-			Assert.True(fritz.IsDataVaildRequest());
+			Assert.True(fritz.IsDataValidRequest());
 		}
 
 		[Fact]
@@ -78,7 +78,7 @@ namespace HuaweiNet.Tests
 			Use(AccessMethod.Login, "secret");
 			FritzControl fritz = new FritzControl();
 			Assert.Equal(ControlResponse.Successful, fritz.Init());
-			Assert.Equal(-95, fritz.fetchSingnalData().RsrpQuality);
+			Assert.Equal(-95, fritz.fetchSignalData().RsrpQuality);
 		}
 
 		[Fact]
@@ -111,7 +111,7 @@ namespace HuaweiNet.Tests
 			Assert.Equal(ControlResponse.WebException, fritz.Init());
 			Use(AccessMethod.Login, "secret");
 			Assert.Equal(ControlResponse.WebException, fritz.Init());
-			Assert.False(fritz.fetchSingnalData().RsrpQuality != 0 || fritz.IsDataVaildRequest());
+			Assert.False(fritz.fetchSignalData().RsrpQuality != 0 || fritz.IsDataValidRequest());
 		}
 
 		[Fact]
@@ -136,11 +136,11 @@ namespace HuaweiNet.Tests
 			FritzControl fritz = new FritzControl();
 			fritz.Init();
 			Settings.Default.CellIdFormatting = (int)CellIdFormatting.Decimal;
-			Assert.Equal("1234567", fritz.fetchSingnalData().CellId);
+			Assert.Equal("1234567", fritz.fetchSignalData().CellId);
 
 			Settings.Default.CellIdFormatting = (int)CellIdFormatting.Hexadecimal;
 			router.CellId = "4660";
-			Assert.Equal("1234", fritz.fetchSingnalData().CellId);
+			Assert.Equal("1234", fritz.fetchSignalData().CellId);
 		}
 
 		[Fact]
