@@ -49,7 +49,7 @@ namespace HuaweiNet
 			this.btnApply.Text = Localization.getString("LANG_Apply");
 			this.btnAbort.Text = Localization.getString("LANG_Cancel");
 			this.labelDescBand.Text = Localization.getString("LANG_FrequencyBand");
-			this.labelDecsBandInfo.Text = Localization.getString("LANG_BandInfo");
+			this.labelDescBandInfo.Text = Localization.getString("LANG_BandInfo");
 		}
 
 		private void btnAbort_Click(object sender, EventArgs e)
@@ -66,10 +66,10 @@ namespace HuaweiNet
 		#region Designer-Teil
 
 		private System.ComponentModel.IContainer components = null;
-		private System.Windows.Forms.GroupBox groupBoxAccessData;
+		private System.Windows.Forms.GroupBox groupBoxBand;
 		private System.Windows.Forms.Button btnApply;
 		private System.Windows.Forms.Button btnAbort;
-		private System.Windows.Forms.Label labelDecsBandInfo;
+		private System.Windows.Forms.Label labelDescBandInfo;
 		private System.Windows.Forms.Label labelDescBand;
 		private System.Windows.Forms.ComboBox comboBoxBand;
 
@@ -84,25 +84,25 @@ namespace HuaweiNet
 
 		private void InitializeComponent()
 		{
-			this.groupBoxAccessData = new System.Windows.Forms.GroupBox();
+			this.groupBoxBand = new System.Windows.Forms.GroupBox();
 			this.comboBoxBand = new System.Windows.Forms.ComboBox();
 			this.labelDescBand = new System.Windows.Forms.Label();
-			this.labelDecsBandInfo = new System.Windows.Forms.Label();
+			this.labelDescBandInfo = new System.Windows.Forms.Label();
 			this.btnApply = new System.Windows.Forms.Button();
 			this.btnAbort = new System.Windows.Forms.Button();
-			this.groupBoxAccessData.SuspendLayout();
+			this.groupBoxBand.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// groupBoxAccessData
+			// groupBoxBand
 			// 
-			this.groupBoxAccessData.Controls.Add(this.comboBoxBand);
-			this.groupBoxAccessData.Controls.Add(this.labelDescBand);
-			this.groupBoxAccessData.Controls.Add(this.labelDecsBandInfo);
-			this.groupBoxAccessData.Location = new System.Drawing.Point(5, 1);
-			this.groupBoxAccessData.Name = "groupBoxAccessData";
-			this.groupBoxAccessData.Size = new System.Drawing.Size(324, 84);
-			this.groupBoxAccessData.TabIndex = 1;
-			this.groupBoxAccessData.TabStop = false;
+			this.groupBoxBand.Controls.Add(this.comboBoxBand);
+			this.groupBoxBand.Controls.Add(this.labelDescBand);
+			this.groupBoxBand.Controls.Add(this.labelDescBandInfo);
+			this.groupBoxBand.Location = new System.Drawing.Point(5, 1);
+			this.groupBoxBand.Name = "groupBoxBand";
+			this.groupBoxBand.Size = new System.Drawing.Size(324, 84);
+			this.groupBoxBand.TabIndex = 1;
+			this.groupBoxBand.TabStop = false;
 			// 
 			// comboBoxBand
 			// 
@@ -124,14 +124,14 @@ namespace HuaweiNet
 			this.labelDescBand.TabIndex = 2;
 			this.labelDescBand.Text = "-";
 			// 
-			// labelDecsBandInfo
+			// labelDescBandInfo
 			// 
-			this.labelDecsBandInfo.ForeColor = System.Drawing.Color.DarkRed;
-			this.labelDecsBandInfo.Location = new System.Drawing.Point(6, 47);
-			this.labelDecsBandInfo.Name = "labelDecsBandInfo";
-			this.labelDecsBandInfo.Size = new System.Drawing.Size(311, 34);
-			this.labelDecsBandInfo.TabIndex = 1;
-			this.labelDecsBandInfo.Text = "-";
+			this.labelDescBandInfo.ForeColor = System.Drawing.Color.DarkRed;
+			this.labelDescBandInfo.Location = new System.Drawing.Point(6, 47);
+			this.labelDescBandInfo.Name = "labelDescBandInfo";
+			this.labelDescBandInfo.Size = new System.Drawing.Size(311, 34);
+			this.labelDescBandInfo.TabIndex = 1;
+			this.labelDescBandInfo.Text = "-";
 			// 
 			// btnApply
 			// 
@@ -162,7 +162,7 @@ namespace HuaweiNet
 			this.ClientSize = new System.Drawing.Size(334, 121);
 			this.Controls.Add(this.btnApply);
 			this.Controls.Add(this.btnAbort);
-			this.Controls.Add(this.groupBoxAccessData);
+			this.Controls.Add(this.groupBoxBand);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
@@ -170,8 +170,8 @@ namespace HuaweiNet
 			this.ShowIcon = false;
 			this.ShowInTaskbar = false;
 			this.Text = "-";
-			this.groupBoxAccessData.ResumeLayout(false);
-			this.groupBoxAccessData.PerformLayout();
+			this.groupBoxBand.ResumeLayout(false);
+			this.groupBoxBand.PerformLayout();
 			this.ResumeLayout(false);
 
 		}
