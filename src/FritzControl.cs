@@ -89,7 +89,7 @@ namespace HuaweiNet
 
             // The band value is pasted into the XML as is, so the caller must pass the bitmask
             // text the router expects, not the band number.
-            string searchResult = this.XmlHttpRequest(getUrl.ToString(), "<?xml version=\"1.0\" encoding=\"UTF-8\"?><request><NetworkMode>03</NetworkMode><NetworkBand>3FFFFFFF</NetworkBand><LTEBand>" + band + "</LTEBand></request>");
+            string searchResult = this.XmlHttpRequest(getUrl.ToString(), XmlHeader + "<request><NetworkMode>03</NetworkMode><NetworkBand>3FFFFFFF</NetworkBand><LTEBand>" + band + "</LTEBand></request>");
 
             // Success is only judged by the word "response" in the reply; error texts from the
             // request helpers never contain it.
@@ -623,7 +623,7 @@ namespace HuaweiNet
                         global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("SessionID cookie received");
 
                         // Login with SHA256
-                        string postLogin = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><request><Username>admin</Username><Password>" + Base64Encode(SHA256(Username + Base64Encode(SHA256(decPass)) + this.CsrfToken)) + "</Password><password_type>4</password_type></request>";
+                        string postLogin = XmlHeader + "<request><Username>admin</Username><Password>" + Base64Encode(SHA256(Username + Base64Encode(SHA256(decPass)) + this.CsrfToken)) + "</Password><password_type>4</password_type></request>";
                         string login = this.XmlHttpRequest(getLogIn.ToString(), postLogin).ToLower();
                         // The reply is lower-cased first, so "OK" matches; any reply containing
                         // "ok" counts as success.
@@ -648,7 +648,7 @@ namespace HuaweiNet
                         global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("No csrf_token try another login method...");
 
                         // Login with Base64
-                        string postLogin = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><request><Username>admin</Username><Password>" + Base64Encode(decPass) + "</Password></request>";
+                        string postLogin = XmlHeader + "<request><Username>admin</Username><Password>" + Base64Encode(decPass) + "</Password></request>";
                         string login = this.XmlHttpRequest(getLogIn.ToString(), postLogin).ToLower();
                         if (login.Contains("ok"))
                         {
