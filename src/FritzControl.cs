@@ -48,7 +48,7 @@ namespace HuaweiNet
             this.validData = false;
             this.blockTime = 0;
             this.Cookies = new CookieCollection();
-            CellIdFormatting = HuaweiNet.CellIdFormatting.Hexadecimal;
+            CellIdFormatting = CellIdFormatting.Hexadecimal;
 
             return this.GetSessionId();
         }
@@ -304,9 +304,9 @@ namespace HuaweiNet
 
                 // Read on every call so a change in settings takes effect on the next poll without
                 // a restart.
-                CellIdFormatting = (CellIdFormatting)Enum.ToObject(typeof(CellIdFormatting), Settings.Default.CellIdFormatting);
+                CellIdFormatting = (CellIdFormatting)Settings.Default.CellIdFormatting;
 
-                if (this.CellIdFormatting == global::HuaweiNet.CellIdFormatting.Hexadecimal)
+                if (this.CellIdFormatting == CellIdFormatting.Hexadecimal)
                 {
                     int cellid = this.GetIntValue(doc, "cell_id");
                     // Hex shown in lower case; beyond five digits a dash splits off the last two,
@@ -551,7 +551,7 @@ namespace HuaweiNet
             // Cleared first so a failed attempt always leaves the session marked invalid.
             this.validSessionId = false;
 
-            AccessMethod am = (AccessMethod)Enum.ToObject(typeof(AccessMethod), Settings.Default.AccessMethod);
+            AccessMethod am = (AccessMethod)Settings.Default.AccessMethod;
 
             switch (am)
             {
