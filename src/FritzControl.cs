@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.IO;
 using System.Collections.Generic;
+using HuaweiNet.Logging;
 
 namespace HuaweiNet
 {
@@ -95,12 +96,12 @@ namespace HuaweiNet
             // request helpers never contain it.
             if (searchResult.Contains("response"))
             {
-                global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("band set successful => " + band);
+                LogWriter.Instance.WriteToLog("band set successful => " + band);
                 return true;
             }
             else
             {
-                global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("band set failed => " + searchResult);
+                LogWriter.Instance.WriteToLog("band set failed => " + searchResult);
                 return false;
             }
         }
@@ -156,7 +157,7 @@ namespace HuaweiNet
                         data.Band = 0;
                         break;
                 }
-                global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("net-mode LTE Band => " + data.Band + " => " + BandContainer.GetItemByBand(data.Band).Text);
+                LogWriter.Instance.WriteToLog("net-mode LTE Band => " + data.Band + " => " + BandContainer.GetItemByBand(data.Band).Text);
 
                 // Keeps the UI selection in step with the band the router reports; unknown bands
                 // select index 0.
@@ -200,7 +201,7 @@ namespace HuaweiNet
             else
             {
                 validData = false;
-                global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("Fetch Monitoring Error!");
+                LogWriter.Instance.WriteToLog("Fetch Monitoring Error!");
             }
 
             return data;
@@ -236,7 +237,7 @@ namespace HuaweiNet
             else
             {
                 validData = false;
-                global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("Fetch Drive Error!");
+                LogWriter.Instance.WriteToLog("Fetch Drive Error!");
             }
 
             return data;
@@ -328,7 +329,7 @@ namespace HuaweiNet
             }
             else
             {
-                global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("Device/signal response error => " + this.ParseErrorCode(searchResult));
+                LogWriter.Instance.WriteToLog("Device/signal response error => " + this.ParseErrorCode(searchResult));
 
                 validData = false;
             }
@@ -498,14 +499,14 @@ namespace HuaweiNet
                                 // only the leading name=value part to resend as the Cookie header;
                                 // a value shorter than 18 characters throws.
                                 sid = sid.Remove(sid.Length - 18);
-                                global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("SessionID cookie update by login");
+                                LogWriter.Instance.WriteToLog("SessionID cookie update by login");
                             }
                             // A new token from the router replaces the old one, so later requests
                             // carry the current token.
                             if (headerName.Contains("__RequestVerificationTokenone"))
                             {
                                 this.CsrfToken = headers[headerName];
-                                global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("__RequestVerificationTokenone received");
+                                LogWriter.Instance.WriteToLog("__RequestVerificationTokenone received");
                             }
                         }
                     }
@@ -572,14 +573,14 @@ namespace HuaweiNet
 
                         this.CsrfToken = this.GetValue(doc, "token");
 
-                        global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("Login was successful... (Token method)");
+                        LogWriter.Instance.WriteToLog("Login was successful... (Token method)");
 
                         return ControlResponse.Successful;
                     }
-                    global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("Get Token failed!");
+                    LogWriter.Instance.WriteToLog("Get Token failed!");
                     if (searchResult.Contains("error"))
                     {
-                        global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("Token Error => Code: " + this.ParseErrorCode(searchResult).ToString());
+                        LogWriter.Instance.WriteToLog("Token Error => Code: " + this.ParseErrorCode(searchResult).ToString());
                     }
                     return ControlResponse.WebException;
 
@@ -603,7 +604,7 @@ namespace HuaweiNet
                     // end in the base64 fallback.
                     if (homeSite.Contains("WebException"))
                     {
-                        global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("get SessionId failed");
+                        LogWriter.Instance.WriteToLog("get SessionId failed");
                         return ControlResponse.WebException;
                     }
 
@@ -616,11 +617,11 @@ namespace HuaweiNet
                     if (node != null)
                     {
                         this.CsrfToken = node.Attributes["content"].Value;
-                        global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("csrf_token received");
+                        LogWriter.Instance.WriteToLog("csrf_token received");
 
                         // Throws if the home page set no SessionID cookie.
                         this.sid = this.Cookies["SessionID"].ToString();
-                        global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("SessionID cookie received");
+                        LogWriter.Instance.WriteToLog("SessionID cookie received");
 
                         // Login with SHA256
                         string postLogin = XmlHeader + "<request><Username>admin</Username><Password>" + Base64Encode(SHA256(Username + Base64Encode(SHA256(decPass)) + this.CsrfToken)) + "</Password><password_type>4</password_type></request>";
@@ -630,7 +631,7 @@ namespace HuaweiNet
                         if (login.Contains("ok"))
                         {
                             this.validSessionId = true;
-                            global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("Login was successful...");
+                            LogWriter.Instance.WriteToLog("Login was successful...");
                             return ControlResponse.Successful;
                         }
                         else
@@ -645,7 +646,7 @@ namespace HuaweiNet
                     }
                     else
                     {
-                        global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("No csrf_token try another login method...");
+                        LogWriter.Instance.WriteToLog("No csrf_token try another login method...");
 
                         // Login with Base64
                         string postLogin = XmlHeader + "<request><Username>admin</Username><Password>" + Base64Encode(decPass) + "</Password></request>";
@@ -653,7 +654,7 @@ namespace HuaweiNet
                         if (login.Contains("ok"))
                         {
                             this.validSessionId = true;
-                            global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("Login was successful...");
+                            LogWriter.Instance.WriteToLog("Login was successful...");
                             return ControlResponse.Successful;
                         }
                         else
@@ -783,7 +784,7 @@ namespace HuaweiNet
         /// </summary>
         private ControlResponse GetErrorResponse(int errorCode)
         {
-            global::HuaweiNet.Logging.LogWriter.Instance.WriteToLog("Login Error => Code: " + errorCode.ToString());
+            LogWriter.Instance.WriteToLog("Login Error => Code: " + errorCode.ToString());
 
             // Every code not listed, including 108004 and 108005, is treated as a connection
             // failure rather than a block.
