@@ -16,14 +16,12 @@ namespace HuaweiNet
 	{
 		private System.Windows.Forms.Timer updateTimer = new System.Windows.Forms.Timer();
 		private System.Windows.Forms.Timer fadeTimer = new System.Windows.Forms.Timer();
-		private string txt;
 
 		public FormSplash()
 		{
 			InitializeComponent();
 			this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
 
-			txt = String.Empty;
 			updateTimer.Tick += new EventHandler(this.TimerEventProcessor);
 			updateTimer.Interval = 1900;
 			updateTimer.Start();
@@ -82,13 +80,10 @@ namespace HuaweiNet
 			Font f2 = new Font(this.Font.SystemFontName, 9f);
 			Font f3 = new Font(f2, FontStyle.Bold);
 
-
-			SizeF pivot = new SizeF();
-
 			// The size of "F" in the title font is the layout unit. "WATCH" starts at two widths
 			// plus 10 px and "[H]" at seven widths. The version and about lines sit 10 and 28 px
 			// below its height.
-			pivot = e.Graphics.MeasureString("F", f);
+			SizeF pivot = e.Graphics.MeasureString("F", f);
 
 			e.Graphics.DrawString(
 				"LTE",
