@@ -27,8 +27,8 @@ namespace HuaweiNet
 	{
 		private Bitmap off_screen = null;
 		private Icon icon;
-		private ColorFlow back_brush;
-		private ColorFlow selected_brush;
+		private ColorFlow back_colors;
+		private ColorFlow selected_colors;
 		private SolidBrush text_brush;
 		private Pen border_pen;
 		private Pen selected_border_pen;
@@ -44,8 +44,8 @@ namespace HuaweiNet
 			BackColor = Color.FromArgb(0x2, 0x20, 0x9A);
 			ForeColor = Color.Transparent;
 
-			back_brush = new ColorFlow(Color.FromArgb(239, 247, 252), Color.FromArgb(231, 237, 245));
-			selected_brush = new ColorFlow(Color.FromArgb(0xcf, 0xe6, 0xfd), Color.FromArgb(0xba, 0xdb, 251));
+			back_colors = new ColorFlow(Color.FromArgb(239, 247, 252), Color.FromArgb(231, 237, 245));
+			selected_colors = new ColorFlow(Color.FromArgb(0xcf, 0xe6, 0xfd), Color.FromArgb(0xba, 0xdb, 251));
 			border_pen = new Pen(Color.FromArgb(0x88, 0x98, 0xab));
 			selected_border_pen = new Pen(Color.FromArgb(0x4d, 0xb0, 0xfd));
 			text_brush = new SolidBrush(Color.FromArgb(0x1d, 0x1d, 0x1d));
@@ -84,7 +84,7 @@ namespace HuaweiNet
 		{
 			get
 			{
-				return selected_brush.First;
+				return selected_colors.First;
 			}
 			set
 			{
@@ -143,8 +143,8 @@ namespace HuaweiNet
 				// Inset by one pixel on each side so the fill leaves the outer border line
 				// visible.
 				Rectangle r = new Rectangle(1, 1, ClientRectangle.Width - 2, ClientRectangle.Height - 2);
-				LinearGradientBrush b = new LinearGradientBrush(r, back_brush.First, back_brush.Second, LinearGradientMode.Vertical);
-				LinearGradientBrush b1 = new LinearGradientBrush(r, selected_brush.First, selected_brush.Second, LinearGradientMode.Vertical);
+				LinearGradientBrush b = new LinearGradientBrush(r, back_colors.First, back_colors.Second, LinearGradientMode.Vertical);
+				LinearGradientBrush b1 = new LinearGradientBrush(r, selected_colors.First, selected_colors.Second, LinearGradientMode.Vertical);
 				g.FillRectangle((pushed || isSelected) ? b1 : b, r);
 				b.Dispose();
 				b1.Dispose();
