@@ -74,14 +74,14 @@ namespace HuaweiNet
 		{
             // The band's top sits 16 px above a point one button height above the button's Y. For
             // example, Y 351 with height 37 gives 351 - 37 - 16 = 298.
-            var linerTop = location.Y - btnClose.Size.Height - 16;
+            var bandTop = location.Y - btnClose.Size.Height - 16;
             // background brush
             e.Graphics.FillRectangle(new SolidBrush(Color.White), this.ClientRectangle);
 
             // This is a 4 px gradient strip across the top of the band. Its width of 400 covers
             // the 378 px client area.
-            Rectangle borderTop = new Rectangle(0, linerTop, 400, 4);
-            e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(241, 245, 251)), new Rectangle(0, linerTop, 400, 300));
+            Rectangle borderTop = new Rectangle(0, bandTop, 400, 4);
+            e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(241, 245, 251)), new Rectangle(0, bandTop, 400, 300));
 
             LinearGradientBrush borderBrush = new LinearGradientBrush(
                 borderTop,
