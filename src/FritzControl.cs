@@ -689,8 +689,7 @@ namespace HuaweiNet
 
             using (SHA256 hash = SHA256Managed.Create())
             {
-                Encoding enc = Encoding.UTF8;
-                Byte[] result = hash.ComputeHash(enc.GetBytes(value));
+                Byte[] result = hash.ComputeHash(Encoding.UTF8.GetBytes(value));
 
                 // Lower-case hex, two digits per byte, 64 characters for SHA-256; the login hash
                 // depends on this exact text form.
